@@ -47,9 +47,9 @@ namespace Garvotix.Controls
         /// <summary>
         /// Fired if exceptions have been caught in Garvotix.Exceptions.ExceptionHandler
         /// </summary>
-        private void ExceptionHandler_Exceptions(GarvotixException obj)
+        private void ExceptionHandler_Exceptions(object sender, GarvotixException obj)
         {
-            AddLogItem(obj.TimeStamp, LogLevel.ERROR, obj.Info, obj);
+            AddLogItem(obj.TimeStamp, LogLevel.Error, obj.Info, obj);
 
             // Flashes the list background red and back twice, about two seconds, animating lvLog's
             // White brush.
@@ -59,9 +59,9 @@ namespace Garvotix.Controls
         /// <summary>
         /// Fired if logsource wants to log something
         /// </summary>
-        private void src_Log(DateTime timestamp, LogLevel level, string info)
+        private void src_Log(object sender, DateTime timestamp, LogLevel level, string info, GarvotixException ex)
         {
-            AddLogItem(timestamp, level, info, null);
+            AddLogItem(timestamp, level, info, ex);
         }
 
         /// <summary>
@@ -70,12 +70,12 @@ namespace Garvotix.Controls
         private void AddLogItem(DateTime timestamp, LogLevel level, string info, GarvotixException ex)
         {
             //Filter out lower levels if a filter is selected
-            if (cmbLevelFilter.SelectedIndex == 1 && level == LogLevel.DEBUG)
+            if (cmbLevelFilter.SelectedIndex == 1 && level == LogLevel.Debug)
                 return;
 
             // The filter is checked only when an item is added; changing it leaves existing rows.
             // ERROR always passes.
-            if (cmbLevelFilter.SelectedIndex == 2 && (level == LogLevel.DEBUG || level == LogLevel.INFO))
+            if (cmbLevelFilter.SelectedIndex == 2 && (level == LogLevel.Debug || level == LogLevel.Information))
                 return;
 
             // The list is cleared, not trimmed: the 502nd item ends up as the only row.
