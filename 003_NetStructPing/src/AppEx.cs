@@ -17,7 +17,7 @@ namespace NetStruct.Ping
 
 		/// <summary>
 		/// Recomputed on every enumeration across all groups. NetworkGroup raises a change for it
-		/// whenever its endpoints change.
+		/// whenever its endpoints change, and Network whenever its groups change.
 		/// </summary>
 		public IEnumerable<NetworkEndpoint> Endpoints { get { return Groups.SelectMany(g => g.Endpoints); } }
 
@@ -39,6 +39,7 @@ namespace NetStruct.Ping
 			{
 				e.OldItems.OfType<NetworkGroup>().ToList().ForEach(ng => ng.Dispose());
 			}
+			RaisePropertyChanged(nameof(Endpoints));
 		}
 
 		public override string ToString()

@@ -62,9 +62,10 @@ namespace NetStruct.Ping
 			if (WindowState == WindowState.Minimized)
 			{
 				// Hidden from the taskbar while minimized. A left click on the tray icon restores
-				// it.
+				// it, and the restored window is back in the taskbar.
 				ShowInTaskbar = false; 
 			}
+			else ShowInTaskbar = true;
 		}
 
 		private void tbiNotify_TrayLeftMouseDown(object sender, RoutedEventArgs e)
