@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Text;
 using System.Threading.Tasks;
+using System.Xml;
+using Garvotix.Serializing;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace Garvotix.Tests
@@ -21,8 +25,46 @@ namespace Garvotix.Tests
         public void Touch() { Notify("Amount"); }
     }
 
+    public class Gauge : ObservableObject
+    {
+        public int Level { get; set; }
+    }
+
     public class HelperTests
     {
+        [Fact]
+        public void ObservableObject_RaisesPropertyChanged()
+        {
+            var gauge = new Gauge();
+            var names = new List<string>();
+            gauge.PropertyChanged += (s, e) => names.Add(e.PropertyName);
+            gauge.RaisePropertyChanged("Level");
+            Assert.Equal(new[] { "Level" }, names);
+        }
+
+        [Fact]
+        public void StringWriterEncoded_NamesItsEncodingInXmlDeclaration()
+        {
+            var sb = new StringBuilder();
+            using (var writer = XmlWriter.Create(new StringWriterEncoded(sb, Encoding.UTF8)))
+                writer.WriteElementString("a", "b");
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\"?>", sb.ToString());
+        }
+
+        [Fact]
+        public void LowerCaseContractResolver_LowersJsonPropertyNames()
+        {
+            string json = JsonConvert.SerializeObject(new { FirstName = "Ada" }, new JsonSerializerSettings() { ContractResolver = new LowerCaseContractResolver() });
+            Assert.Equal("{\"firstname\":\"Ada\"}", json);
+        }
+
+        [Fact]
+        public void ByteStreamSettings_ListsSignatureBytes()
+        {
+            Assert.Equal("99 66 99", new ByteStreamSettings().ToString());
+            Assert.Equal("", new ByteStreamSettings() { Signature = new byte[0] }.ToString());
+        }
+
         [Fact]
         public async Task TaskQueue_RunsOneAtATime_AndGoesOnAfterAFault()
         {
