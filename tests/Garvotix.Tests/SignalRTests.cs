@@ -25,7 +25,7 @@ namespace Garvotix.Tests
 
                 client.Invoke("Send", "hello");
                 HubInvocation call = Next(server.Invocations);
-                Assert.Equal("chathub", call.Hub.ToLowerInvariant());
+                Assert.Equal("ChatHub", call.Hub);
                 Assert.Equal("Send", call.Method);
                 Assert.Equal("hello", (string)Assert.Single(call.Arguments));
 

@@ -27,11 +27,21 @@ namespace Garvotix.Exceptions
 
         public static void HandleException(System.Exception exception, String info, object sender)
         {
+            Raise(exception, info, sender, false);
+        }
+
+        /// <summary>
+        /// With wait set, the caller blocks until the handlers have run on the sync thread.
+        /// </summary>
+        private static void Raise(System.Exception exception, String info, object sender, bool wait)
+        {
             Exception ex = new Exception(sender, exception, info, LogLevel.Error);
             Action<object, Exception> handler = Exceptions;
             if (handler == null) return;
             ISynchronizeInvoke sync = _sync;
-            if (sync != null && sync.InvokeRequired)
+            if (sync != null && sync.InvokeRequired && wait)
+                sync.Invoke(handler, new object[] { sender, ex });
+            else if (sync != null && sync.InvokeRequired)
                 sync.BeginInvoke(handler, new object[] { sender, ex });
             else
                 handler(sender, ex);
@@ -62,7 +72,8 @@ namespace Garvotix.Exceptions
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            HandleException(e.ExceptionObject as System.Exception, "Unhandled Exception", sender);
+            // The runtime may end the process after this event, so the report is not queued.
+            Raise(e.ExceptionObject as System.Exception, "Unhandled Exception", sender, true);
         }
 
         private static void TaskScheduler_UnobservedTaskException(object sender, UnobservedTaskExceptionEventArgs e)
