@@ -160,6 +160,11 @@ namespace Garvotix.Tests
                 var back = Localization.Load(dir.File("de.xml"));
                 Assert.Equal(loc.Dictionary, back.Dictionary);
                 Assert.Equal(new[] { "yes", "stop" }, back.Select(e => e.Key));
+
+                var ms = new MemoryStream();
+                new Serializer().SerializeDataBinary(ms, loc);
+                ms.Position = 0;
+                Assert.Equal(loc.Dictionary, ((Localization)new Serializer().DeserializeDataBinary(ms)).Dictionary);
             }
         }
     }
