@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 
@@ -13,7 +12,6 @@ namespace Garvotix.Logging
     {
         #region Fields
         private readonly object _lock = new object();
-        private readonly List<ILogSource> _logsources = new List<ILogSource>();
         #endregion Fields
 
         #region Properties
@@ -32,7 +30,6 @@ namespace Garvotix.Logging
         #region Methods
         public void AddLogSource(ILogSource src)
         {
-            _logsources.Add(src);
             src.Log += src_Log;
         }
 
