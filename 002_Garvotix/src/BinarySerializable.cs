@@ -22,11 +22,12 @@ namespace Garvotix
             Serializer serializer = new Serializer();
             try
             {
-                // Create truncates any existing file first, so a failed serialization leaves it
-                // empty or partial. Errors go to ExceptionHandler instead of the caller.
-                using (FileStream stream = new FileStream(path, FileMode.Create))
+                // Serialized into memory first, so a failed serialization leaves an existing file
+                // as it was. Errors go to ExceptionHandler instead of the caller.
+                using (MemoryStream stream = new MemoryStream())
                 {
                     serializer.SerializeDataBinary(stream, this);
+                    File.WriteAllBytes(path, stream.ToArray());
                 }
             }
             catch (System.Exception e) { ExceptionHandler.HandleException(e, "Save Binary", this); }

@@ -89,11 +89,14 @@ namespace Garvotix
             PropertyChangedEventHandler handler = this.PropertyChanged;
             if (handler != null)
             {
-                // Posts the notification to the dispatcher of the calling thread, creating one if
-                // that thread has none. Handlers run only when that thread processes its
-                // dispatcher queue. Subscribers added after this call are not notified, because
-                // the delegate was copied before posting.
-                Dispatcher.CurrentDispatcher.BeginInvoke(new ThreadStart(() =>
+                // Posts the notification to the dispatcher of the calling thread. A thread without
+                // one (a worker) raises it at once, because a dispatcher made for it would never
+                // run. Subscribers added after this call are not notified, because the delegate
+                // was copied before posting.
+                Dispatcher dispatcher = Dispatcher.FromThread(Thread.CurrentThread);
+                if (dispatcher == null)
+                    handler(this, new PropertyChangedEventArgs(propertyName));
+                else dispatcher.BeginInvoke(new ThreadStart(() =>
                     {
                         var e = new PropertyChangedEventArgs(propertyName);
                         handler(this, e);

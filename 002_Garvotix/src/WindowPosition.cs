@@ -31,7 +31,7 @@ namespace Garvotix
         public WindowPosition()
         {
             StartupLocation = WindowStartupLocation.CenterScreen;
-            WindowState = WindowState.Minimized;
+            WindowState = WindowState.Normal;
 
             Width = 1024;
             Height = 768;

@@ -40,12 +40,18 @@ namespace Garvotix
         /// </summary>
         public virtual void Save(String path)
         {
-            // The file is truncated before Save(stream) runs, and that method reports errors
-            // instead of throwing, so a failed save leaves an empty or partial file.
-            using (FileStream stream = new FileStream(path, FileMode.Create))
+            // Serialized into memory first, so a failed save leaves an existing file as it was.
+            // Errors go to ExceptionHandler, as in Save(stream).
+            Serializer serializer = new Serializer();
+            try
             {
-                Save(stream);
+                using (MemoryStream stream = new MemoryStream())
+                {
+                    serializer.SerializeDataXML(stream, this, this.GetType(), XmlExtraTypes, Encoding.UTF8);
+                    File.WriteAllBytes(path, stream.ToArray());
+                }
             }
+            catch (System.Exception e) { ExceptionHandler.HandleException(e, "Save Xml", this); }
         }
 
         public virtual void Save(Stream s)

@@ -28,6 +28,7 @@ namespace Garvotix.Tests
     public class Gauge : ObservableObject
     {
         public int Level { get; set; }
+        public void RaiseInOtherContext(string name) { OnPropertyChangedDifferentContext(name); }
     }
 
     public class HelperTests
@@ -40,6 +41,18 @@ namespace Garvotix.Tests
             gauge.PropertyChanged += (s, e) => names.Add(e.PropertyName);
             gauge.RaisePropertyChanged("Level");
             Assert.Equal(new[] { "Level" }, names);
+        }
+
+        [Fact]
+        public void ObservableObject_DifferentContext_ReachesHandlersFromAWorkerThread()
+        {
+            var gauge = new Gauge();
+            var raised = new System.Threading.ManualResetEventSlim();
+            gauge.PropertyChanged += (s, e) => { if (e.PropertyName == "Level") raised.Set(); };
+            var worker = new System.Threading.Thread(() => gauge.RaiseInOtherContext("Level"));
+            worker.Start();
+            worker.Join();
+            Assert.True(raised.Wait(TimeSpan.FromSeconds(2)), "the handler never ran");
         }
 
         [Fact]

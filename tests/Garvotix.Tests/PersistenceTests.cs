@@ -26,6 +26,7 @@ namespace Garvotix.Tests
     public class Counter : BinarySerializable
     {
         public int Count { get; set; }
+        public object Tag { get; set; }
         public override void Init() { Count = -1; }
     }
 
@@ -99,6 +100,26 @@ namespace Garvotix.Tests
                 var errors = CatchErrors(() => missing = BinarySerializable.Load<Counter>(dir.File("none.bin")));
                 Assert.Equal(-1, missing.Count);
                 Assert.Equal("Load Binary", Assert.Single(errors).Info);
+            }
+        }
+
+        [Fact]
+        public void SaveThatFailsPartway_KeepsTheOldFile_AndReportsTheError()
+        {
+            using (var dir = new TempDir())
+            {
+                new Counter { Count = 42 }.Save(dir.File("c.bin"));
+                var errors = CatchErrors(() => new Counter { Count = 7, Tag = new Part() }.Save(dir.File("c.bin")));
+                Assert.Equal("Save Binary", Assert.Single(errors).Info);
+                Assert.Equal(42, BinarySerializable.Load<Counter>(dir.File("c.bin")).Count);
+
+                var m = XmlSerializable.Create<Machine>();
+                m.Tags.Add("a");
+                m.Save(dir.File("m.xml"));
+                m.Payload = new Point3();
+                errors = CatchErrors(() => m.Save(dir.File("m.xml")));
+                Assert.Equal("Save Xml", Assert.Single(errors).Info);
+                Assert.Equal(new[] { "a" }, XmlSerializable.Load<Machine>(dir.File("m.xml")).Tags);
             }
         }
 

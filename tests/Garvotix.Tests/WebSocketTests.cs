@@ -89,5 +89,19 @@ namespace Garvotix.Tests
             }
             finally { server.Stop(); }
         }
+
+        [Fact]
+        public void WebSocket_ServerUnreachable_WaitsBeforeReconnecting()
+        {
+            var ws = new WebSocket(new WebSocketSettings() { Uri = "ws://127.0.0.1:" + WebTests.FreePort() + "/echo", AutoReconnect = true });
+            var states = new BlockingCollection<ConnectionState>();
+            ws.ConnectionStateChanged += (s, state) => states.Add(state);
+            ws.Connect();
+            Assert.Equal(ConnectionState.Connecting, Next(states));
+            Assert.Equal(ConnectionState.Disconnected, Next(states));
+            Assert.False(states.TryTake(out _, TimeSpan.FromSeconds(2)), "reconnected without a pause");
+            ws.Disconnect();
+            Assert.False(states.TryTake(out _, TimeSpan.FromSeconds(4)), "reconnected after Disconnect");
+        }
     }
 }

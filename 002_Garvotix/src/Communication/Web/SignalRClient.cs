@@ -41,7 +41,14 @@ namespace Garvotix.Communication.Web
             try
             {
                 // Every Connect builds a fresh HubConnection and proxy, so handlers attached to an
-                // earlier proxy do not carry over.
+                // earlier proxy do not carry over. An earlier connection is let go of and disposed.
+                var old = _connection;
+                if (old != null)
+                {
+                    old.StateChanged -= _connection_StateChanged;
+                    old.Error -= _connection_Error;
+                    Task.Run(() => old.Dispose());
+                }
                 _connection = new HubConnection(Settings.Url);
                 Initialize();
                 Connection.StateChanged += _connection_StateChanged;
@@ -75,8 +82,10 @@ namespace Garvotix.Communication.Web
             try
             {
                 // Stop runs on a pool thread so the caller is not blocked. Exceptions thrown
-                // inside that task do not reach this catch.
-                Task.Run(()=>Connection.Stop());
+                // inside that task do not reach this catch. The connection is read here, so a
+                // Connect right after cannot have its new connection stopped.
+                var connection = Connection;
+                Task.Run(()=>connection.Stop());
 
             }
             catch (System.Exception ex)

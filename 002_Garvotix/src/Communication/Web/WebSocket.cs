@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Threading;
+using System.Threading.Tasks;
 using Garvotix.Exceptions;
 using Garvotix.Logging;
 using WebSocket4Net;
@@ -11,6 +13,10 @@ namespace Garvotix.Communication.Web
         private  WebSocket4Net.WebSocket _socket;
 
         private ConnectionState _state;
+
+        // Pause between a lost connection and the next attempt while AutoReconnect is set.
+        private const int ReconnectDelay = 5000;
+        private CancellationTokenSource _reconnect;
 
         public event Action<WebSocket, ConnectionState> ConnectionStateChanged;
         public event Action<WebSocket, byte[]> BytesReceived;
@@ -30,6 +36,8 @@ namespace Garvotix.Communication.Web
 
         public void Connect()
         {
+            // A pending reconnect is dropped, so it cannot open a second socket.
+            _reconnect?.Cancel();
             // Handlers are attached before Open so a quick Opened or Error is not missed.
             _socket = new WebSocket4Net.WebSocket(Settings.Uri);
             _socket.Opened += Socket_Opened;
@@ -44,7 +52,7 @@ namespace Garvotix.Communication.Web
         }
         public void Disconnect()
         {
-            Disconnect(false);
+            Disconnect(true);
         }
 
         /// <summary>
@@ -53,6 +61,7 @@ namespace Garvotix.Communication.Web
         /// </summary>
         public void Disconnect(bool manual)
         {
+            _reconnect?.Cancel();
             if (_socket != null)
             {
                 _socket.Opened -= Socket_Opened;
@@ -65,16 +74,21 @@ namespace Garvotix.Communication.Web
             }
             SetConnectionState(ConnectionState.Disconnected);
             // Closed and Error both end here with manual = false. With AutoReconnect set, a new
-            // attempt starts at once, with no delay or retry limit.
-            if (!manual && Settings.AutoReconnect) Connect();
+            // attempt starts after ReconnectDelay, unless Connect or Disconnect comes first.
+            if (!manual && Settings.AutoReconnect)
+            {
+                _reconnect = new CancellationTokenSource();
+                Task.Delay(ReconnectDelay, _reconnect.Token).ContinueWith(t => Connect(), TaskContinuationOptions.OnlyOnRanToCompletion);
+            }
         }
 
         public void Send(object data)
         {
             // While not Connected the data is dropped without notice. Otherwise it is sent as text
-            // via ToString.
-            if (State != ConnectionState.Connected)return;
-            _socket.Send(data.ToString());
+            // via ToString. The socket is read once, as a Closed event may clear it meanwhile.
+            var socket = _socket;
+            if (State != ConnectionState.Connected || socket == null)return;
+            socket.Send(data.ToString());
         }
 
         private void Socket_Opened(object sender, EventArgs e)
@@ -83,13 +97,13 @@ namespace Garvotix.Communication.Web
         }
         private void Socket_Closed(object sender, EventArgs e)
         {
-            Disconnect();
+            Disconnect(false);
         }
         private void Socket_Error(object sender, SuperSocket.ClientEngine.ErrorEventArgs e)
         {
             RaiseLog(LogLevel.Error, "", new Exceptions.Exception(this, e.Exception, "", LogLevel.Error));
             // Logs the error and then runs the same teardown as a close, including any reconnect.
-            Disconnect();
+            Disconnect(false);
         }
         private void Socket_DataReceived(object sender, DataReceivedEventArgs e)
         {
