@@ -101,7 +101,7 @@ namespace NetStruct.Ping
 				if (_isonline != value)
 				{
 					_isonline = value;
-					PingStateChanged(this);
+					if (PingStateChanged != null) PingStateChanged(this);
 				}
 			}
 		}
@@ -213,20 +213,26 @@ namespace NetStruct.Ping
 
 		#region Methods
 
-		public void Ping()
+		public async void Ping()
 		{
 			if (_isdisposed) return;
 
 			try
 			{
-				// Counted at send time, so a ping still in flight lowers Percentage until its
-				// reply arrives.
-				_totalcount++;
+				// Counted once the send is under way, so a ping still in flight lowers Percentage
+				// until its reply arrives, and a refused send is not counted.
 				_p.SendAsync(Hostname, null);
+				_totalcount++;
 			}
-			catch
+			catch (Exception ex)
 			{
 				Reply = null;
+				// Refused while another send is pending: that one goes on with the loop. Any other
+				// refusal counts as offline, and the loop tries again after 1 s.
+				if (ex is InvalidOperationException) return;
+				IsOnline = false;
+				await System.Threading.Tasks.Task.Delay(1000);
+				Ping();
 			}
 		}
 
@@ -297,20 +303,22 @@ namespace NetStruct.Ping
 		bool _isdisposed = false;
 
 		/// <summary>
-		/// Only sets the flag. The next scheduled Ping returns early, ending the loop after at most
-		/// one more reply.
+		/// Sets the flag, so the next scheduled Ping returns early, and releases the ping component;
+		/// a reply still pending no longer reaches this endpoint.
 		/// </summary>
 		public void Dispose()
 		{
 			_isdisposed = true;
+			_p.PingCompleted -= P_PingCompleted;
+			_p.Dispose();
 		}
 
 		#endregion IDisposable
 	}
 
 	/// <summary>
-	/// Sets Group on each added endpoint. Its own Network back-reference is set by Network when the
-	/// group is added.
+	/// Sets Group on each added endpoint and disposes each removed one, which ends its ping loop.
+	/// Its own Network back-reference is set by Network when the group is added.
 	/// </summary>
 	public class NetworkGroup : ObservableObject, IDisposable
 	{
@@ -332,6 +340,10 @@ namespace NetStruct.Ping
 			if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
 			{
 				e.NewItems.OfType<NetworkEndpoint>().ToList().ForEach(nep => nep.Group = this);
+			}
+			else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove)
+			{
+				e.OldItems.OfType<NetworkEndpoint>().ToList().ForEach(nep => nep.Dispose());
 			}
 
 			if(Network != null)

@@ -98,10 +98,14 @@ namespace NetStruct.Ping.UI
             System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
             dialog.Filter = "Image Files |*.jpeg;*.gif;*.png;*.jpg";
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-                // The path is stored on the network before the image is loaded from it, so a file
-                // that fails to load still leaves the new path saved.
-                _app.Network.ImagePath = dialog.FileName;
-                imgBrush.ImageSource = Imaging.CreateBitmapSourceFromBitmap((Bitmap)Bitmap.FromFile(_app.Network.ImagePath));
+                // The image is loaded, and its file let go of, before the path is stored on the
+                // network, so a file that fails to load keeps the old path; the error is reported.
+                try {
+                    using (Bitmap bitmap = (Bitmap)Bitmap.FromFile(dialog.FileName))
+                        imgBrush.ImageSource = Imaging.CreateBitmapSourceFromBitmap(bitmap);
+                    _app.Network.ImagePath = dialog.FileName;
+                }
+                catch (Exception ex) { Garvotix.Exceptions.ExceptionHandler.HandleException(ex, "Change map image", this); }
             }
         }
 
