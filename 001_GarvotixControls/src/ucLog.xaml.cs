@@ -21,9 +21,10 @@ namespace Garvotix.Controls
 
             _logsources = new List<ILogSource>();
 
-            // Each instance subscribes to the static event, so every open log panel lists and
-            // flashes on each caught error.
-            ExceptionHandler.Exceptions +=ExceptionHandler_Exceptions;
+            // Each loaded instance subscribes to the static event, so every open log panel lists
+            // and flashes on each caught error; unloaded, it lets go, so a closed panel is freed.
+            Loaded += (s, e) => ExceptionHandler.Exceptions += ExceptionHandler_Exceptions;
+            Unloaded += (s, e) => ExceptionHandler.Exceptions -= ExceptionHandler_Exceptions;
 
             // Must follow InitializeComponent, which loads the "sberror" resource; FindResource
             // throws if it is absent.
