@@ -1,4 +1,3 @@
-#pragma warning disable
 using Garvotix;
 using Garvotix.Logging;
 using NetStruct.Ping.UI;
@@ -48,7 +47,7 @@ namespace NetStruct.Ping
 			if (!Directory.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "garvotix.Ping", "Settings"))) Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "garvotix.Ping", "Settings"));
 
 			_splash.SetInfo("Creating Logfiles");
-			AppLog = new LogFile(ISynchronizedDispatcher, Path.Combine(LogPath), "garvotix_ping");
+			AppLog = new LogFile(ISynchronizedDispatcher, LogPath, "garvotix_ping");
 
 			_splash.SetInfo("Attaching Exceptionhandler");
 			Garvotix.Exceptions.ExceptionHandler.Attach(ISynchronizedDispatcher);
