@@ -42,11 +42,6 @@ namespace NetStruct.Ping
 			RaisePropertyChanged(nameof(Endpoints));
 		}
 
-		public override string ToString()
-		{
-			return base.ToString();
-		}
-
 		public void Dispose()
 		{
 			Groups.ToList().ForEach(g => g.Dispose());
@@ -66,7 +61,7 @@ namespace NetStruct.Ping
 
 		#region Fields
 
-		System.Net.NetworkInformation.Ping _p;
+		System.Net.NetworkInformation.Ping _ping;
 		private double _totalcount;
 		private double _success;
 		private bool _isonline;
@@ -74,7 +69,7 @@ namespace NetStruct.Ping
 		private string _name;
 		private string _hexcolor;
 		private System.Net.NetworkInformation.PingReply _reply;
-		private DateTime _lastsuccessfullping;
+		private DateTime _lastsuccessfulping;
 		private bool _output;
 		private double _posx;
 		private double _posy;
@@ -149,7 +144,7 @@ namespace NetStruct.Ping
 		[System.Xml.Serialization.XmlIgnore]
 		public System.Net.NetworkInformation.PingReply Reply { get { return _reply; } set { _reply = value; OnPropertyChanged(nameof(Reply)); } }
 
-		public DateTime LastSuccessfulPing { get { return _lastsuccessfullping; } }
+		public DateTime LastSuccessfulPing { get { return _lastsuccessfulping; } }
 
 		public string PercentageString { get { return Percentage + "%"; } }
 
@@ -205,8 +200,8 @@ namespace NetStruct.Ping
 		{
 			ChartData = new Garvotix.Collections.ObservableList<System.Windows.Point>();
 			HexColor = Garvotix.Drawing.Imaging.ColorToHex(Garvotix.Drawing.Imaging.GetRandomColor());
-			_p = new System.Net.NetworkInformation.Ping();
-			_p.PingCompleted += P_PingCompleted;
+			_ping = new System.Net.NetworkInformation.Ping();
+			_ping.PingCompleted += Ping_PingCompleted;
 		}
 
 		#endregion Constructor
@@ -221,7 +216,7 @@ namespace NetStruct.Ping
 			{
 				// Counted once the send is under way, so a ping still in flight lowers Percentage
 				// until its reply arrives, and a refused send is not counted.
-				_p.SendAsync(Hostname, null);
+				_ping.SendAsync(Hostname, null);
 				_totalcount++;
 			}
 			catch (Exception ex)
@@ -240,9 +235,8 @@ namespace NetStruct.Ping
 		/// Each completion waits 1 s and then sends again, so every endpoint runs its own 1 s loop
 		/// until disposed.
 		/// </summary>
-		private async void P_PingCompleted(object sender, System.Net.NetworkInformation.PingCompletedEventArgs e)
+		private async void Ping_PingCompleted(object sender, System.Net.NetworkInformation.PingCompletedEventArgs e)
 		{
-			bool raisechangeevent = false;
 			Reply = e.Reply;
 
 
@@ -266,13 +260,12 @@ namespace NetStruct.Ping
 			{
                 IsOnline = true;
 				_success++;
-				_lastsuccessfullping = DateTime.Now;
+				_lastsuccessfulping = DateTime.Now;
 			}
 			else IsOnline = false;
 
 			Notify();
             
-			if (raisechangeevent && PingStateChanged != null) PingStateChanged(this);
             if (PingReplied != null) PingReplied(this);
 
 			await System.Threading.Tasks.Task.Delay(1000);
@@ -309,8 +302,8 @@ namespace NetStruct.Ping
 		public void Dispose()
 		{
 			_isdisposed = true;
-			_p.PingCompleted -= P_PingCompleted;
-			_p.Dispose();
+			_ping.PingCompleted -= Ping_PingCompleted;
+			_ping.Dispose();
 		}
 
 		#endregion IDisposable
