@@ -37,7 +37,7 @@ namespace NetStruct.Ping.UI
 			try
 			{
 				var nep = (NetworkEndpoint)((FrameworkElement)sender).DataContext;
-				var res = Process.Start(_app.Settings.VncViewer, nep.Hostname);
+				Process.Start(_app.Settings.VncViewer, nep.Hostname);
 			}
 			catch { }
 		}
@@ -50,7 +50,7 @@ namespace NetStruct.Ping.UI
 				// Hostnames that Uri cannot classify are skipped, so no malformed UNC path is
 				// opened.
 				if (Uri.CheckHostName(nep.Hostname) == UriHostNameType.Unknown) return;
-				var res = Process.Start("\\\\" + nep.Hostname);
+				Process.Start("\\\\" + nep.Hostname);
 			}
 			catch { }
 		}
@@ -60,7 +60,7 @@ namespace NetStruct.Ping.UI
 			try
 			{
 				var nep = (NetworkEndpoint)((FrameworkElement)sender).DataContext;
-				var res = Process.Start("IExplore.exe", nep.Hostname);
+				Process.Start("IExplore.exe", nep.Hostname);
 			}
 			catch { }
 		}
@@ -72,7 +72,7 @@ namespace NetStruct.Ping.UI
 				var nep = (NetworkEndpoint)((FrameworkElement)sender).DataContext;
 				if (Uri.CheckHostName(nep.Hostname) == UriHostNameType.Unknown) return;
 				// -t keeps pinging until the console window is closed.
-				var res = Process.Start("cmd.exe", "/C ping " + nep.Hostname + " -t");
+				Process.Start("cmd.exe", "/C ping " + nep.Hostname + " -t");
 			}
 			catch { }
 		}
