@@ -46,22 +46,22 @@ namespace Garvotix.UITypeEditors
         private void butToText_Click(object sender, EventArgs e)
         {
             // Only spaces separate values; runs of spaces yield no empty tokens.
-            var q = tbBytes.Text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var tokens = tbBytes.Text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             Bytes.Clear();
-            foreach (var s in q)
+            foreach (var s in tokens)
             {
-                var x = (byte) 0;
+                byte value;
                 // A token that is not a whole number from 0 to 255, such as "300" or "ab", is
                 // stored as 0 rather than skipped, so the count of bytes always matches the count
                 // of tokens.
-                byte.TryParse(s, out x);
-                Bytes.Add(x);
+                byte.TryParse(s, out value);
+                Bytes.Add(value);
             }
             // Both radio buttons sit in one group box, so only one of these branches runs.
             if (rbAscii.Checked)
-                tbText.Text = _ser.Deserialize(Bytes.ToArray(), SerializationMode.ASCII, (Type)null).ToString();
+                tbText.Text = _ser.Deserialize(Bytes.ToArray(), SerializationMode.ASCII, null).ToString();
             if (rbUtf8.Checked)
-                tbText.Text = _ser.Deserialize(Bytes.ToArray(), SerializationMode.UTF8, (Type)null).ToString();
+                tbText.Text = _ser.Deserialize(Bytes.ToArray(), SerializationMode.UTF8, null).ToString();
         }
 
 
