@@ -27,7 +27,7 @@ namespace Garvotix.Controls
 
         public object PropertyGridObject
         {
-            get { return (object)GetValue(PropertyGridObjectProperty); }
+            get { return GetValue(PropertyGridObjectProperty); }
             set { SetValue(PropertyGridObjectProperty, value); }
         }
 
