@@ -132,21 +132,21 @@ namespace Garvotix
         /// </summary>
         public async Task<List<Nation>> GetFromWebservice()
         {
-            Communication.Web.HttpClient cl = new Communication.Web.HttpClient(new HttpClientSettings() { Enabled = true, BaseAddress = "http://api.geonames.org/" });
-            HttpResponseMessage response = await cl.GetAsync("countryInfo?username=GEONAMES_USERNAME");
+            Communication.Web.HttpClient client = new Communication.Web.HttpClient(new HttpClientSettings() { Enabled = true, BaseAddress = "http://api.geonames.org/" });
+            HttpResponseMessage response = await client.GetAsync("countryInfo?username=GEONAMES_USERNAME");
             String xml = await response.Content.ReadAsStringAsync();
 
             // Expects a geonames root with country children. If the root or any of the six child
             // elements is absent, Element returns null and reading Value throws.
             XDocument xdoc = XDocument.Parse(xml);
-            foreach (XElement ct in xdoc.Element("geonames").Elements("country"))
+            foreach (XElement country in xdoc.Element("geonames").Elements("country"))
                 Values.Add(new Nation() {
-                    Code = ct.Element("isoAlpha3").Value,
-                    IOC = ct.Element("isoAlpha3").Value,
-                    Name = ct.Element("countryName").Value,
-                    ContinentCode = ct.Element("continent").Value,
-                    ContinentName = ct.Element("continentName").Value,
-                    Capital = ct.Element("capital").Value
+                    Code = country.Element("isoAlpha3").Value,
+                    IOC = country.Element("isoAlpha3").Value,
+                    Name = country.Element("countryName").Value,
+                    ContinentCode = country.Element("continent").Value,
+                    ContinentName = country.Element("continentName").Value,
+                    Capital = country.Element("capital").Value
                 });
 
             // Must run after the list is filled, because it only rewrites entries already in

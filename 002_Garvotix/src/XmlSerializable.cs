@@ -75,12 +75,12 @@ namespace Garvotix
                 // This instance is used only to read the extra types a subclass registers. If T
                 // does not derive from XmlSerializable, the cast throws and a default instance is
                 // returned.
-                XmlSerializable sr = (XmlSerializable)Activator.CreateInstance(typeof(T));
-                T t1 = (T)serializer.DeserializeDataXML(s, typeof(T), sr.XmlExtraTypes, Encoding.UTF8);
+                XmlSerializable instance = (XmlSerializable)Activator.CreateInstance(typeof(T));
+                T loaded = (T)serializer.DeserializeDataXML(s, typeof(T), instance.XmlExtraTypes, Encoding.UTF8);
                 // A null result falls back to a new initialized instance, so null is never
                 // returned from here.
-                if (t1 != null)
-                    return t1;
+                if (loaded != null)
+                    return loaded;
                 else
                     return Create<T>();
             }
