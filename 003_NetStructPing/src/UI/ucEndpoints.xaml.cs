@@ -104,24 +104,24 @@ namespace NetStruct.Ping.UI
 			// groups.
 			if(_app.Network.Endpoints.Count() >= 2 && _app.IsEvaluation) return;
 
-			var g = ((FrameworkElement)sender).DataContext as NetworkGroup;
+			var group = ((FrameworkElement)sender).DataContext as NetworkGroup;
 			// Setting Hostname starts pinging at once, before the endpoint is added to the group.
-			g.Endpoints.Add(new NetworkEndpoint() { Hostname = "127.0.0.1" });
+			group.Endpoints.Add(new NetworkEndpoint() { Hostname = "127.0.0.1" });
 		}
 
 		private void txtAddress_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.Key != Key.Return) return;
-			var g = ((FrameworkElement)sender).DataContext as NetworkGroup;
-			g.Endpoints.Add(new NetworkEndpoint() { Hostname = ((TextBox)sender).Text });
+			var group = ((FrameworkElement)sender).DataContext as NetworkGroup;
+			group.Endpoints.Add(new NetworkEndpoint() { Hostname = ((TextBox)sender).Text });
 		}
 
 		private void lbEndpoints_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.Key != Key.Delete) return;
-			var g = ((FrameworkElement)sender).DataContext as NetworkGroup;
+			var group = ((FrameworkElement)sender).DataContext as NetworkGroup;
 			// The Delete key removes the selected endpoint from this group only.
-			g.Endpoints.Remove(((ListBox)sender).SelectedItem as NetworkEndpoint);
+			group.Endpoints.Remove(((ListBox)sender).SelectedItem as NetworkEndpoint);
 		}
 	}
 }

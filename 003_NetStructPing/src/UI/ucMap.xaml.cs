@@ -87,9 +87,9 @@ namespace NetStruct.Ping.UI
 
             var dwidth = e.NewSize.Width / e.PreviousSize.Width;
             var dheight = e.NewSize.Height / e.PreviousSize.Height;
-            foreach (var child in _app.Network.Endpoints) {
-                child.PosX *= dwidth;
-                child.PosY *= dheight;
+            foreach (var endpoint in _app.Network.Endpoints) {
+                endpoint.PosX *= dwidth;
+                endpoint.PosY *= dheight;
             }
         }
 

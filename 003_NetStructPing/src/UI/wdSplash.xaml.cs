@@ -27,9 +27,9 @@ namespace NetStruct.Ping.UI
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            var v = Assembly.GetExecutingAssembly().GetName().Version;
+            var version = Assembly.GetExecutingAssembly().GetName().Version;
             // Shows only major, minor and build.
-            this.tbVersion.Text = "v" + v.Major + "." + v.Minor + "." + v.Build;
+            this.tbVersion.Text = "v" + version.Major + "." + version.Minor + "." + version.Build;
         }
     }
 }
